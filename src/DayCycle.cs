@@ -1,0 +1,4 @@
+public enum DayCycle {
+	DAY, // A game starts in the day
+	NIGHT
+}

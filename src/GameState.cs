@@ -1,0 +1,6 @@
+public enum GameState {
+	Menu,
+	Game
+}
+
+public delegate void OnStateChangeHandler();
