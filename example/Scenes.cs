@@ -37,7 +37,7 @@ public static class Scenes
         sizer.cameras = new[] { camera.AddComponent<Camera>() };
         sizer.minSizePortrait = new Vector2(5, 8);
         sizer.maxSizePortrait = new Vector2(10, 16);
-        sizer.minSizeLandscape = new Vector2(8, 5);
+        sizer.minSizeLandscape = new Vector2(9, 6);
         sizer.maxSizeLandscape = new Vector2(16, 10);
         camera.SetActive(true);
     }

@@ -23,8 +23,9 @@ public class GameTests
         Assert.Null(GameObject.Find("GameOverHud"));
         Assert.Equal(1, Heard("countdown"));
         Assert.Contains(Constants.BANNER_COUNTDOWN, BannerView.Visible);
+        Run("wait 2.5");
         Assert.Equal(0, Count("Bullet") + Heard("music"));
-        Run("wait 3.3");
+        Run("wait 0.7");
         Assert.Equal(1, Heard("music"));
         Assert.NotEqual(0, Count("Bullet"));
         Assert.Contains(Constants.BANNER_COUNTDOWN, BannerView.Visible);
@@ -207,6 +208,7 @@ public class GameTests
         game.enemiesToGainPowerup = 3;
         Kill(2);
         HitPlayer();
+        Assert.Empty(game.GetEnemies());
         Assert.True(game.GetPlayer().IsAlive());
         Assert.Equal(0, game.GetPowerupCharges());
         Assert.Equal(1, Heard("lost_powerup"));
@@ -227,13 +229,14 @@ public class GameTests
         var game = Playing();
         Place(game.enemyPrefab, 0, 4);
         Run("touch 320 900", "wait 1");
+        Kill(1);
         HitPlayer();
         Assert.True(Audio[1].mute);
         Assert.Equal(1, Heard("gameover"));
         Assert.Equal("You Scored 1", Score);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("score 1 posted to " + Constants.LEADERBOARD_ID, Play.Log);
-        Assert.Equal(1, Play.Steps[Constants.ACHIEVEMENT_REAPER]);
+        Assert.Equal(2, Play.Steps[Constants.ACHIEVEMENT_REAPER]);
         Assert.Contains("GameOver days_survived=0 nights_survived=0 score=1 smart_bombs_used=0", UnityAnalytics.Log);
         Assert.Empty(Chartboost.Log);
     }

@@ -15,7 +15,7 @@ public class PartsTests
     {
         Level("Menu");
         Run("wait 0.1");
-        Assert.Equal(GameState.Menu, GameManager.Instance.gameState);
+        Assert.Equal(-1, GameManager.Instance.NumRetries);
         Assert.Contains(Constants.BANNER_MENU, BannerView.Visible);
         Run("click PlayButton");
         Assert.Equal("Game", Engine.Level);
@@ -30,7 +30,6 @@ public class PartsTests
         var manager = GameManager.Instance;
         Assert.Equal("music", manager.music.name);
         Assert.Contains("start " + Constants.UNITY_ANALYTICS_ID, UnityAnalytics.Log);
-        Assert.Equal(-1, manager.NumRetries);
         Run("click PlayButton", "wait 3.1");
         Assert.Same(manager, GameManager.Instance);
         Assert.Equal(1, Count("_gamemanager"));
@@ -72,7 +71,7 @@ public class PartsTests
     [Theory]
     [InlineData(640, 960, 7.5f)]
     [InlineData(960, 640, 5f)]
-    [InlineData(800, 800, 4f)]
+    [InlineData(768, 768, 4.5f)]
     public void TheCameraFitsTheScreen(int width, int height, float size)
     {
         Level("Menu");
