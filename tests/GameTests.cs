@@ -9,7 +9,7 @@ using static Play;
 
 public class GameTests
 {
-    static readonly PlayGamesPlatform Play = PlayGamesPlatform.Instance;
+    static readonly PlayGamesPlatform Platform = PlayGamesPlatform.Instance;
 
     static float Speed(Enemy enemy) { return ((Vector3)enemy.GetComponent<Rigidbody2D>().velocity).magnitude; }
 
@@ -128,7 +128,7 @@ public class GameTests
         Assert.Equal(0, Count("KillTrigger"));
         HitPlayer();
         Assert.Equal("You Scored 0", Score);
-        Assert.Equal(1, Play.Steps[Constants.ACHIEVEMENT_REAPER]);
+        Assert.Equal(1, Platform.Steps[Constants.ACHIEVEMENT_REAPER]);
     }
 
     [Fact]
@@ -235,8 +235,8 @@ public class GameTests
         Assert.Equal(1, Heard("gameover"));
         Assert.Equal("You Scored 1", Score);
         Assert.Equal(0, Time.timeScale);
-        Assert.Contains("score 1 posted to " + Constants.LEADERBOARD_ID, Play.Log);
-        Assert.Equal(2, Play.Steps[Constants.ACHIEVEMENT_REAPER]);
+        Assert.Contains("score 1 posted to " + Constants.LEADERBOARD_ID, Platform.Log);
+        Assert.Equal(2, Platform.Steps[Constants.ACHIEVEMENT_REAPER]);
         Assert.Contains("GameOver days_survived=0 nights_survived=0 score=1 smart_bombs_used=0", UnityAnalytics.Log);
         Assert.Empty(Chartboost.Log);
     }
@@ -275,7 +275,7 @@ public class GameTests
         Playing();
         HitPlayer();
         Run("click LeaderboardButton");
-        Assert.Contains("board shown " + Constants.LEADERBOARD_ID, Play.Log);
+        Assert.Contains("board shown " + Constants.LEADERBOARD_ID, Platform.Log);
         Run("click RetryButton", "wait 0.1");
         Assert.Single(InterstitialAd.Log);
         Assert.Equal(1, Time.timeScale);
