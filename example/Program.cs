@@ -39,7 +39,7 @@ public static class Program
                 for (int i = (int)Math.Round(Number(words[1]) * 60); i > 0; i--) Engine.Frame(FrameLength);
                 break;
             case "touch":
-                Vector3 point = new Vector3(0, 0);
+                Vector3 point;
                 if (words.Length == 3) point = new Vector3(Number(words[1]), Number(words[2]));
                 else
                 {

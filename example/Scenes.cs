@@ -21,7 +21,7 @@ public static class Scenes
     {
         var prefab = new GameObject(name);
         prefab.SetActive(false);
-        prefab.AddComponent<Collider2D>().radius = radius;
+        if (radius > 0) prefab.AddComponent<Collider2D>().radius = radius;
         prefab.AddComponent<SpriteRenderer>();
         return prefab;
     }
