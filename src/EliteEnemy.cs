@@ -21,8 +21,8 @@ public class EliteEnemy : Enemy {
 		if (Input.GetMouseButtonDown(0) && !Game.Instance.IsGameOver()) {
 			RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 
-			// The tap must hit a collider named exactly "KillTrigger".
-			if (hit.collider && hit.collider.name == "KillTrigger") {
+			// The tap must hit this elite's own collider, named exactly "KillTrigger".
+			if (hit.collider && hit.collider.name == "KillTrigger" && hit.collider.gameObject == gameObject) {
 				Game.Instance.GetPlayer().AddBoost(GetBoost());
 				Destroy(this.gameObject);
 			}

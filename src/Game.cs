@@ -361,6 +361,8 @@ public partial class Game : MonoBehaviour {
 
 
         isGameOver = true;
+        // Update stops here, so a countdown banner still up is hidden now.
+        GoogleAds.HideBanner(Constants.BANNER_COUNTDOWN);
 
         AudioManager.Instance.MuteMusic();
         AudioManager.Instance.PlaySFX(GameManager.Instance.gameOverSound, 1.0f);

@@ -122,10 +122,15 @@ public class GameTests
     public void TappingAnEliteGivesABoostAndNoScore()
     {
         var game = Playing();
-        Place(game.eliteEnemyPrefab, 3, 3);
-        Run("wait 0.05", "touch KillTrigger");
+        Place(game.eliteEnemyPrefab, -3, -3);
+        var tapped = Place(game.eliteEnemyPrefab, 3, 3);
+        Run("wait 0.05");
+        Vector3 view = Camera.main.WorldToViewportPoint(tapped.transform.position);
+        Engine.Touch(new Vector3(view.x * Screen.width, view.y * Screen.height));
+        Frames(1);
         Assert.Equal(1, Heard("boost_start"));
-        Assert.Equal(0, Count("KillTrigger"));
+        Assert.True(tapped == null);
+        Assert.Equal(1, Count("KillTrigger"));
         HitPlayer();
         Assert.Equal("You Scored 0", Score);
         Assert.Equal(1, Platform.Steps[Constants.ACHIEVEMENT_REAPER]);
